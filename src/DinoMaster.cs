@@ -120,9 +120,7 @@ public class DinoMaster : MonoBehaviour {
 		 // The count must not exceed 22, the number of spawn points; level 6 uses 15.
 		 for(int i=0; i<totalDinoInLevel; i++ )
 	        {
-				// Integer Random.Range excludes the upper bound, so only Dino1 to Dino5 are
-				// picked.
-				int r = Random.Range(0,5);
+				int r = Random.Range(0,6);
 				Instantiate(dinoAll[r],SpawnPoints[i].transform.position, SpawnPoints[i].transform.rotation);
 	        }
 		

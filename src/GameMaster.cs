@@ -130,8 +130,7 @@ public class GameMaster : MonoBehaviour {
 			audio.enabled = false;
 		}
 		
-		// Update sets timeScale every frame, and OnGUI also sets it to 1 when the quit dialog is
-		// closed, so a pause does not hold time at 0.
+		// Update sets timeScale from isPauseClicked every frame, so a pause holds time at 0.
 		if(isPauseClicked)
 		{
 			Time.timeScale=0;
@@ -176,7 +175,6 @@ public class GameMaster : MonoBehaviour {
 	   
 		else
 		{
-		Time.timeScale=1;
 		if(isPauseClicked==false)
 		{
 			Debug.Log( isPauseClicked);

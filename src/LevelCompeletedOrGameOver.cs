@@ -171,8 +171,7 @@ public class LevelCompeletedOrGameOver : MonoBehaviour {
 				}
 				else if(Application.loadedLevel==7)
 				{				
-					// Enemy 2 on scene 7 writes L7, the same key Enemy 1 uses.
-					PlayerPrefs.SetInt("L7",1);
+					PlayerPrefs.SetInt("BL7",1);
 				}
 			}
 			else if(PlayerPrefs.GetInt("Enemy")==3)
@@ -305,10 +304,8 @@ public class LevelCompeletedOrGameOver : MonoBehaviour {
 			if(adAds ==1)
 			{
 				adAds = 2;
-			}
-			// OnGUI runs several times per frame, so this sound is started repeatedly while the
-			// screen is shown.
 			GetComponent<AudioSource>().PlayOneShot(Levelcmplt,1.0f);
+			}
 			if(Application.loadedLevel==7)
 			{
 			GUI.DrawTexture(lastLevelR,lastLevel);	
