@@ -212,12 +212,13 @@ namespace UnityEngine {
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 
-		public static void LoadLevel(int index) {
-			if (index >= 0 && index < Host.Scenes.Length) Host.pending = index;
-			else Console.Error.WriteLine($"Level {index} couldn't be loaded because it has not been added to the build settings.");
-		}
+		public static void LoadLevel(int index) => Load(index, index.ToString());
+		public static void LoadLevel(string name) => Load(Array.IndexOf(Host.Scenes, name), name);
 
-		public static void LoadLevel(string name) => LoadLevel(Array.IndexOf(Host.Scenes, name));
+		static void Load(int index, string level) {
+			if (index >= 0 && index < Host.Scenes.Length) Host.pending = index;
+			else Console.Error.WriteLine($"Level '{level}' couldn't be loaded because it has not been added to the build settings.");
+		}
 
 		public static void Quit() {
 			Host.Quit = true;

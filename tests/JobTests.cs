@@ -36,6 +36,11 @@ public class JobTests {
 	static string Level(int enemy, string scene) => Start(false, "enemy " + enemy, "load " + scene, "wait 0");
 	static string Accept() => Run(Click("acceptButton"), "wait 0");
 
+	static void Playing(int enemy, string scene) {
+		Level(enemy, scene);
+		Accept();
+	}
+
 	static void ShootAll() {
 		while (Animals.Any(a => a.GetComponent<Boar_Ai>()?.BoarStage != 2)) Run("shoot");
 	}
@@ -86,8 +91,7 @@ public class JobTests {
 
 	[Fact]
 	public void HudShowsTimeLeftAndScore() {
-		Level(1, "2");
-		Accept();
+		Playing(1, "2");
 		string shown = Run("wait 2");
 		Assert.Contains("Time Left: 48", shown);
 		Assert.Contains("Score: 0", shown);
@@ -95,8 +99,7 @@ public class JobTests {
 
 	[Fact]
 	public void GameOverWhenTimeRunsOutAndRestartReloads() {
-		Level(1, "2");
-		Accept();
+		Playing(1, "2");
 		Assert.DoesNotContain("gameOverText", Run("wait 48"));
 		Assert.Contains("gameOverText", Run("wait 2"));
 		Assert.Contains("load 2 2", Run(Click("restartStyle")));
@@ -106,8 +109,7 @@ public class JobTests {
 	[InlineData(3, 2, "WL2")]
 	[InlineData(2, 7, "BL7")]
 	public void ClearedLevelIsStoredWithCompleteSoundOnce(int enemy, int scene, string key) {
-		Level(enemy, scene.ToString());
-		Accept();
+		Playing(enemy, scene.ToString());
 		ShootAll();
 		string shown = Run("wait 3");
 		Assert.Equal(1, PlayerPrefs.GetInt(key));
@@ -119,8 +121,7 @@ public class JobTests {
 
 	[Fact]
 	public void CompletedScreenMainMenuLoadsTheMenu() {
-		Level(1, "2");
-		Accept();
+		Playing(1, "2");
 		ShootAll();
 		Run("wait 0");
 		Assert.Equal(1, PlayerPrefs.GetInt("L2"));
@@ -129,8 +130,7 @@ public class JobTests {
 
 	[Fact]
 	public void GameOverWinsOverCompletion() {
-		Level(3, "2");
-		Accept();
+		Playing(3, "2");
 		GameObject.Find("GameMaster").SendMessage("GameOver1", SendMessageOptions.DontRequireReceiver);
 		ShootAll();
 		string shown = Run("wait 0");
@@ -141,8 +141,7 @@ public class JobTests {
 
 	[Fact]
 	public void PauseHoldsTimeUntilResumedAndItsButtonsLoad() {
-		Level(2, "2");
-		Accept();
+		Playing(2, "2");
 		Run("wait 1");
 		Run(Click("pause"), "wait 0");
 		float left = Overlay.TotalTime;
@@ -162,8 +161,7 @@ public class JobTests {
 
 	[Fact]
 	public void EscapeOpensAndClosesTheQuitDialog() {
-		Level(2, "2");
-		Accept();
+		Playing(2, "2");
 		Assert.Contains("Escape_BG", Run("key Escape"));
 		Assert.DoesNotContain("Escape_BG", Run("key Escape"));
 		Run("key Escape", "click 883 468");
@@ -175,8 +173,7 @@ public class JobTests {
 
 	[Fact]
 	public void BoarWandersThenChargesOnceOneIsGone() {
-		Level(2, "2");
-		Accept();
+		Playing(2, "2");
 		Run("wait 3");
 		Assert.All(Animals.Select(a => a.GetComponent<Boar_Ai>()), b => {
 			Assert.Equal("walk", b.animation.playing);
