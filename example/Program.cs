@@ -55,7 +55,8 @@ public static class Program {
 	static void Shoot() {
 		GameObject animal = GameObject.FindGameObjectsWithTag("BOAR").FirstOrDefault(a => a.GetComponent<Boar_Ai>()?.BoarStage != 2);
 		if (animal == null) return;
-		if (animal.GetComponent<Boar_Ai>()) animal.GetComponent<Boar_Ai>().BoarStage = 2;
+		Boar_Ai boar = animal.GetComponent<Boar_Ai>();
+		if (boar) boar.BoarStage = 2;
 		else UnityEngine.Object.Destroy(animal, 0);
 	}
 

@@ -334,8 +334,10 @@ namespace UnityEngine {
 			}
 			foreach (string method in new[] { "Update", "OnGUI", "OnDrawGizmos" }) {
 				foreach (MonoBehaviour s in scripts.Where(s => s.started && Runs(s))) {
-					GUI.matrix = Matrix4x4.identity;
-					GUI.skin = null;
+					if (method == "OnGUI") {
+						GUI.matrix = Matrix4x4.identity;
+						GUI.skin = null;
+					}
 					Call(s, method);
 				}
 			}
