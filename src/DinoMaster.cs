@@ -204,7 +204,6 @@ public class DinoMaster : MonoBehaviour {
 				Application.Quit();
 		
 				}
-			// Choosing no reloads the current scene instead of just closing the dialog.
 			if( GUI.Button(noR,string.Empty,noStyle))
 			{
 				if(PlayerPrefs.GetString("MusicOn")=="True")
@@ -217,9 +216,7 @@ public class DinoMaster : MonoBehaviour {
 				audio.enabled = false;
 					
 				}
-				// Code after LoadLevel still runs this frame, so the player and controller are
-				// re-enabled before the reload.
-				Application.LoadLevel(Application.loadedLevel);
+				isEscapeClicked = false;
 			
 				player.SetActive(true);
 				GameObject.FindGameObjectWithTag("CF-FPP").GetComponent<TouchController>().enabled = true;

@@ -32,15 +32,13 @@ public class GameMaster : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		// These two checks toggle MusicOn then toggle it back, so a stored "True" and a stored
-		// "False" both end as "True".
 		if(PlayerPrefs.GetString("MusicOn")=="True")
 		{
-			PlayerPrefs.SetString("MusicOn","False");
+			audio.enabled = true;
 		}
 		if(PlayerPrefs.GetString("MusicOn")=="False")
 		{
-			PlayerPrefs.SetString("MusicOn","True");
+			audio.enabled = false;
 		}
 		temppVec = Vector3.zero;
 		isEscapeClickd = false;

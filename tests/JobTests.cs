@@ -59,6 +59,10 @@ public class JobTests {
 			Assert.Equal(counts[scene - 2], Animals.Count(a => a.name == "BOAR(Clone)"));
 			Assert.Equal(10 + 20 * scene, Master.LevelTotalTime);
 		}
+		PlayerPrefs.SetString("MusicOn", "False");
+		Run("load 2", "wait 0");
+		Assert.Equal("False", PlayerPrefs.GetString("MusicOn"));
+		Assert.False(Master.GetComponent<AudioSource>().enabled);
 	}
 
 	[Fact]
@@ -255,14 +259,18 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void DinosaurQuitDialogMutesAndNoReloads() {
+	public void DinosaurQuitDialogMutesAndNoCloses() {
 		Start(true);
 		PlayerPrefs.SetString("MusicOn", "True");
 		Run("load 2", "wait 0");
+		Run("shoot", "wait 0");
 		Assert.Contains("EscapeBGText", Run("key Escape"));
 		Assert.False(GameObject.Find("DinoMaster").GetComponent<AudioSource>().enabled);
-		Assert.Contains("load 2 2", Run(Click("noStyle")));
-		Run("wait 0", "key Escape");
+		Assert.DoesNotContain("load ", Run(Click("noStyle")));
+		Assert.Contains("wlktext", Run("wait 0"));
+		Assert.Equal(2, Animals.Length);
+		Assert.True(GameObject.Find("DinoMaster").GetComponent<AudioSource>().enabled);
+		Run("key Escape");
 		Assert.Contains("quit", Run(Click("YesStyel")));
 	}
 
