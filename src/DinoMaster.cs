@@ -120,7 +120,7 @@ public class DinoMaster : MonoBehaviour {
 		 // The count must not exceed 22, the number of spawn points; level 6 uses 15.
 		 for(int i=0; i<totalDinoInLevel; i++ )
 	        {
-				int r = Random.Range(0,6);
+				int r = Random.Range(0,dinoAll.Length);
 				Instantiate(dinoAll[r],SpawnPoints[i].transform.position, SpawnPoints[i].transform.rotation);
 	        }
 		
@@ -166,7 +166,7 @@ public class DinoMaster : MonoBehaviour {
 		float rx = Screen.width / native_width;
 		float ry = Screen.height / native_height;
 	
-		GUI.matrix = Matrix4x4.TRS (new Vector3(0, 0, 0), Quaternion.identity, new Vector3 (rx, ry, 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (rx, ry, 1));
 	
 		
 		if(isEscapeClicked)

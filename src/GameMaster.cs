@@ -45,7 +45,7 @@ public class GameMaster : MonoBehaviour {
 		isPauseClicked = false;
 		// Expects scene objects spawnpoint_1 to spawnpoint_9; level 7 uses 8 of them.
 		SpawnPoints =new GameObject[9];
-		for(int i =0; i<9; i++)
+		for(int i =0; i<SpawnPoints.Length; i++)
 		{
 			SpawnPoints[i]=GameObject.Find("spawnpoint_"+(i+1));
 		}

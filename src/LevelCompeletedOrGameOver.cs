@@ -224,7 +224,7 @@ public class LevelCompeletedOrGameOver : MonoBehaviour {
 		// screen, without keeping aspect ratio.
 		float rx = Screen.width / native_width;
 		float ry = Screen.height /native_height;
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rx,ry,1));  
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx,ry,1));  
 		if(GameOver == false && Complt == false && !gameObject.GetComponent<GameMaster>().isPauseClicked && !gameObject.GetComponent<GameMaster>().isEscapeClickd)
 		{
 		GUI.Label(timeR,"Time Left: "+tempTime,timeStyle);
