@@ -322,9 +322,8 @@ public class LevelCompeletedOrGameOver : MonoBehaviour {
 			}
 			if(GUI.Button(nextLevelR,string.Empty,nextLevelStyle))
 			{
-				int levelIndex = Application.loadedLevel;
 			// Next level is simply the next build index; on scene 7 this needs a scene 8 to exist.
-			Application.LoadLevel(levelIndex+1);
+			Application.LoadLevel(Application.loadedLevel+1);
 			}
 			}
 
