@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Wanders while the boar count is at least totalAnimalA, then charges the fixed point once any
-/// boar is gone or the stage reaches 2.
+/// boar is gone; at stage 2 it plays its death instead, since dead is set first.
 /// </summary>
 public class Boar_Ai : MonoBehaviour {
 	public float totalTime;

@@ -274,7 +274,8 @@ public class LevelCompeletedOrGameOver : MonoBehaviour {
 		if(GameOver)
 		{
 			Time.timeScale = 0;
-			// adAds only moves from 1 to 2 here and is not read elsewhere in this file.
+			// adAds moves from 1 to 2 here to no effect: only the completed screen reads it, and that
+			// screen no longer shows once GameOver is set.
 			if(Application.loadedLevelName != "Zallanor" && adAds == 1)
 			{
 				adAds = 2;

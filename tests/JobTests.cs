@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of shared/JOBS.md played through the example host, as a user types it.
+// What the game does, played through the example host as a user types it.
 public class JobTests {
 	static GameObject[] Animals => GameObject.FindGameObjectsWithTag("BOAR");
 	static GameMaster Master => GameObject.Find("GameMaster").GetComponent<GameMaster>();
